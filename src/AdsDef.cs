@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// Keys of the ads config JSON. MyAdManager.Init reads the same keys as literal strings.
+/// </summary>
+public class AdsDef   {
+    public const string ADS_APPID = "AppId";
+    public const string ADS_BANNER = "Banner";
+    public const string ADS_INTERSTITIAL = "Interstitial";
+    public const string ADS_REWARDED_VIDEO = "RewardedVideo";
+    public const string ADS_NATIVE_ADVANCED = "NativeAdvanced";
+}

@@ -1,0 +1,31 @@
+using UnityEngine;
+
+public class CubeObstacle : ObstacleBase
+{
+    private int[] angleArr = new int[] { 90, 0, 90, 45, 0 };
+    public override void Init()
+    {
+        base.Init();
+        curRotate = Random.Range(0, 360);
+        this.transform.RotateAround(Vector3.zero, Vector3.up, curRotate);
+    }
+
+    public override void FixedUpdate()
+    {
+        if (EventSingleton<GameController>.Instance.state == GameState.OVER || !needRorate)
+        {
+            return;
+        }
+        base.Update();
+
+        this.transform.RotateAround(Vector3.zero, Vector3.up, rorateDir * rorateSpeed);
+    }
+
+    public override void SetSeriesRoration(int part, float time, float angle)
+    {
+        float curAngle = angleArr[part] - time * rorateSpeed * rorateDir * 60;
+        Debug.LogFormat(">>>Cube设置角度为：{0},{1},{2},{3}", curAngle, time, angle, time * rorateSpeed * rorateDir);
+        this.transform.RotateAround(Vector3.zero, Vector3.up, -curRotate);
+        this.transform.RotateAround(Vector3.zero, Vector3.up, -curAngle);
+    }
+}

@@ -1,0 +1,114 @@
+using CommonCode;
+using SimpleJSON;
+using UnityEngine;
+
+/// <summary>
+/// Loads ad unit ids from a config resource and forwards show requests to AdsManager. Banner and
+/// interstitial are skipped once ads are removed, but rewarded video is still offered.
+/// </summary>
+public class MyAdManager : SingletonManager<MyAdManager>
+{
+    // Use this for initialization
+    public override void Initialize()
+    {
+        EventSingleton<EventManager>.Instance.addEventListener<string>(EventName.BuySomething, OnBuyRemoveAds);
+        base.Initialize();
+    }
+
+    public override void UnInitialize()
+    {
+        base.UnInitialize();
+    }
+
+    /// <summary>
+    /// The SDK is initialised before the banner, interstitial and rewarded video are set up.
+    /// </summary>
+    public void Init(bool isRealease)
+    {
+        string file_name = string.Empty;
+        if (isRealease)
+        {
+            file_name = "ads_config_android_release";
+        }
+        else
+        {
+            file_name = "ads_config_android_debug";
+        }
+
+        TextAsset text = ResourceManager.LoadResource<TextAsset>("AdsConfig/" + file_name);
+        JSONNode json = JSON.Parse(text.text);
+        GameConstants.ADS_APPID = json["AppId"];
+        GameConstants.ADS_BANNER = json["Banner"];
+        GameConstants.ADS_INTERSTITIAL = json["Interstitial"];
+        GameConstants.ADS_REWARDED_VIDEO = json["RewardedVideo"];
+        GameConstants.ADS_NATIVE_ADVANCED = json["NativeAdvanced"];
+
+        AdsManager.instance.init(GameConstants.ADS_APPID);
+        AdsManager.instance.initBanner(GameConstants.ADS_BANNER);
+        AdsManager.instance.addInterstitialId(GameConstants.ADS_INTERSTITIAL);
+        AdsManager.instance.addRewardedVideoId(GameConstants.ADS_REWARDED_VIDEO);
+    }
+
+    private void OnBuyRemoveAds(string proId)
+    {
+        // Only hides the banner. Later shows are blocked by GlobalRunningData.hasRemoveAds, which
+        // this class never sets.
+        if(proId== IapDef.IAP_REMOVE_ADS)
+        {
+            AdsManager.instance.setBannerVisiable(false);
+            
+        }
+    }
+
+    /// <summary>
+    /// Hiding never needs a loaded banner, but showing does. It returns false when ads are removed
+    /// or the banner has not loaded yet.
+    /// </summary>
+    public bool ShowBanner(bool showBanner)
+    {
+        if (GlobalRunningData.hasRemoveAds)
+        {
+            return false;
+        }
+        if (!showBanner)
+        {
+            AdsManager.instance.setBannerVisiable(showBanner);
+            return true;
+        }
+        if (AdsManager.instance.isBannerValid() == false)
+        {
+            return false;
+        }
+        AdsManager.instance.setBannerVisiable(showBanner);
+        return true;
+    }
+
+    public bool ShowInterstitial(System.Action callback = null)
+    {
+        if (GlobalRunningData.hasRemoveAds)
+        {
+            return false;
+        }
+        if (AdsManager.instance.isInterstitialValid(GameConstants.ADS_INTERSTITIAL) == false)
+        {
+            return false;
+        }
+        AdsManager.instance.interstitialAds(GameConstants.ADS_INTERSTITIAL, callback);
+        return true;
+    }
+
+    public bool ShowRewardVideo(System.Action finishCallback,System.Action failCallback)
+    {
+        if (AdsManager.instance.isRewardedVideoValid(GameConstants.ADS_REWARDED_VIDEO) == false)
+        {
+            return false;
+        }
+        AdsManager.instance.rewardedVideo(GameConstants.ADS_REWARDED_VIDEO, finishCallback, failCallback);
+        return true;
+    }
+
+    public bool IsRewardVidieoReady()
+    {
+        return AdsManager.instance.isRewardedVideoValid(GameConstants.ADS_REWARDED_VIDEO);
+    }
+}
