@@ -36,6 +36,7 @@ public class GameEntry : MonoBehaviour {
 
         
         // Ads are initialised with a flag that is true only when debug is off.
+        SingletonManager<MyAdManager>.Instance.Initialize();
         SingletonManager<MyAdManager>.Instance.Init(!GlobalRunningData.isDebug);
     }
 

@@ -97,7 +97,7 @@ public class MyAdManager : SingletonManager<MyAdManager>
         return true;
     }
 
-    public bool ShowRewardVideo(System.Action finishCallback,System.Action failCallback)
+    public bool ShowRewardVideo(System.Action finishCallback,System.Action failCallback = null)
     {
         if (AdsManager.instance.isRewardedVideoValid(GameConstants.ADS_REWARDED_VIDEO) == false)
         {

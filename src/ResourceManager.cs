@@ -64,13 +64,13 @@ public class ResourceManager
         return ret;
     }
 
-    public static T LoadResource<T>(string path, bool caching) where T : UnityEngine.Object
+    public static T LoadResource<T>(string path, bool caching = false) where T : UnityEngine.Object
     {
         return UnityEngine.Resources.Load<T>(path);
     }
 
 
-    public static GameObject LoadPrefab(string path, bool caching)
+    public static GameObject LoadPrefab(string path, bool caching = false)
     {
         return LoadResource(path, caching, 0) as GameObject;
     }
@@ -106,7 +106,7 @@ public class ResourceManager
         return SimpleJSON.JSON.Parse(text.text)["array"].AsArray;
     }
     
-    public static AudioClip LoadAudioClip(string name, bool caching)
+    public static AudioClip LoadAudioClip(string name, bool caching = false)
     {
         string path = "Sound/" + name;
         try {

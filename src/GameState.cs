@@ -1,0 +1,6 @@
+public enum GameState
+{
+    TOBEGIN,
+    RUN,
+    OVER,
+}

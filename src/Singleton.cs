@@ -1,0 +1,22 @@
+/// <summary>
+/// Plain (non-MonoBehaviour) singleton, created on first use of Instance.
+/// </summary>
+public class Singleton<T> where T : class, new()
+{
+    private static T _instance;
+
+    public static T Instance
+    {
+        get
+        {
+            if (_instance == null)
+            {
+                _instance = new T();
+            }
+            return _instance;
+        }
+    }
+
+    public virtual void Initialize() { }
+    public virtual void UnInitialize() { }
+}

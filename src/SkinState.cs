@@ -1,0 +1,6 @@
+public enum SkinState
+{
+    Using,
+    Selectable,
+    Locked,
+}

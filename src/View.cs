@@ -1,0 +1,8 @@
+public enum View
+{
+    HomeView,
+    GameView,
+    OverView,
+    MarkView,
+    SkinView,
+}
