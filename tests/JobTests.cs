@@ -96,9 +96,10 @@ public class JobTests
         if (Fresh.Elsewhere(this)) return;
         Environment.SetEnvironmentVariable("ADS_NO_FILL", "1");
         var play = new Play();
-        ObstacleBase crushed = null;
-        Listen<int>(EventName.BallCollider, index => crushed = Layers(true).Find(layer => layer.index == index));
+        ObstacleBase hit = null;
+        Listen<int>(EventName.BallCollider, index => hit = Layers(true).Find(layer => layer.index == index));
         play.RoundsUntil(() => play.Saw("sound: crush_1"));
+        ObstacleBase crushed = hit;
         Assert.NotNull(crushed);
         Assert.Equal(GameState.RUN, Play.Game.state);
         Assert.True(play.Saw("host: vibrate 100"));

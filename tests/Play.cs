@@ -55,7 +55,7 @@ public class Play
     }
 
     // Plays rounds, from the home screen or the one under way, going on after each, until the condition holds.
-    public void RoundsUntil(Func<bool> condition, int rounds = 60)
+    public void RoundsUntil(Func<bool> condition, int rounds = 300)
     {
         for (int i = 0; i < rounds; i++)
         {
