@@ -26,7 +26,6 @@ namespace UnityEngine
     {
         public Vector3[] vertices { get; set; } = new Vector3[0];
         public int[] triangles { get; set; } = new int[0];
-        public Vector3[] normals { get; set; } = new Vector3[0];
         public void RecalculateNormals() { }
         public void RecalculateBounds() { }
     }
@@ -34,14 +33,12 @@ namespace UnityEngine
     public class MeshFilter : Component
     {
         public Mesh mesh { get; set; }
-        public Mesh sharedMesh { get => mesh; set => mesh = value; }
     }
 
     public class Renderer : Component
     {
         public bool enabled { get; set; } = true;
         public Material material { get; set; }
-        public Material sharedMaterial { get => material; set => material = value; }
     }
 
     public class MeshRenderer : Renderer { }

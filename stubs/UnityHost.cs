@@ -60,7 +60,6 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; internal set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static double timeAsDouble { get; internal set; }
-        public static float time => (float)timeAsDouble;
     }
 
     public static class Input
@@ -79,7 +78,6 @@ namespace UnityEngine
         public static void Log(object message) { if (unityLogger.logEnabled) Console.WriteLine(message); }
         public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
         public static void LogWarning(object message) => Log(message);
-        public static void LogError(object message) => Log(message);
     }
 
     public static class QualitySettings
@@ -125,8 +123,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value) => Values[key] = JsonSerializer.SerializeToElement(value);
         public static void SetFloat(string key, float value) => Values[key] = JsonSerializer.SerializeToElement(value + 0.0);
         public static void SetString(string key, string value) => Values[key] = JsonSerializer.SerializeToElement(value);
-        public static bool HasKey(string key) => Values.ContainsKey(key);
-        public static void DeleteKey(string key) => Values.Remove(key);
 
         public static void Save()
         {

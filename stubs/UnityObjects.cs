@@ -23,12 +23,10 @@ namespace UnityEngine
         public override int GetHashCode() => base.GetHashCode();
         public override string ToString() => name;
 
-        public static T Instantiate<T>(T original) where T : Object => Instantiate(original, null);
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
+        public static T Instantiate<T>(T original) where T : Object
         {
             GameObject source = original as GameObject ?? (original as Component).gameObject;
-            GameObject copy = Scene.Copy(source, parent);
+            GameObject copy = Scene.Copy(source);
             if (original is GameObject) return copy as T;
             return copy.components[source.components.IndexOf(original as Component)] as T;
         }
@@ -162,11 +160,9 @@ namespace UnityEngine
             set => localRot = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value;
         }
 
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-        public Vector3 localEulerAngles { get => localRot.eulerAngles; set => localRot = Quaternion.Euler(value); }
+        public Vector3 localEulerAngles => localRot.eulerAngles;
         public Vector3 right => rotation * Vector3.right;
         public Vector3 up => rotation * Vector3.up;
-        public Vector3 forward => rotation * Vector3.forward;
 
         public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
 
@@ -318,19 +314,15 @@ namespace UnityEngine
             }
         }
 
-        internal static GameObject Copy(GameObject source, Transform parent)
+        internal static GameObject Copy(GameObject source)
         {
             var map = new Dictionary<Object, Object>();
             GameObject copy = CopyTree(source, map);
             copy.name = source.name + "(Clone)";
             foreach (var pair in map)
                 if (pair.Key is Component from) CopyFields(from, (Component)pair.Value, map);
-            if (parent != null) copy.transform.SetParent(parent, false);
-            else
-            {
-                copy.transform.position = source.transform.position;
-                copy.transform.rotation = source.transform.rotation;
-            }
+            copy.transform.position = source.transform.position;
+            copy.transform.rotation = source.transform.rotation;
             Wake(copy);
             return copy;
         }
