@@ -63,23 +63,23 @@ namespace DG.Tweening
 
         public static Tweener DOMoveX(this Transform target, float endValue, float duration)
         {
-            Vector3 p = target.position;
-            return Add(target, p, new Vector3(endValue, p.y, p.z), duration, v =>
-            {
-                Vector3 q = target.position;
-                q.x = v.x;
-                target.position = q;
-            });
+            return MoveX(target, endValue, duration, () => target.position, v => target.position = v);
         }
 
         public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration)
         {
-            Vector3 p = target.localPosition;
+            return MoveX(target, endValue, duration, () => target.localPosition, v => target.localPosition = v);
+        }
+
+        // Moves only x, leaving y and z as they are at each step.
+        static Tweener MoveX(Transform target, float endValue, float duration, Func<Vector3> get, Action<Vector3> set)
+        {
+            Vector3 p = get();
             return Add(target, p, new Vector3(endValue, p.y, p.z), duration, v =>
             {
-                Vector3 q = target.localPosition;
+                Vector3 q = get();
                 q.x = v.x;
-                target.localPosition = q;
+                set(q);
             });
         }
 

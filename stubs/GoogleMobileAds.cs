@@ -29,11 +29,7 @@ namespace GoogleMobileAds.Api
         public string Message { get; set; }
     }
 
-    public class Reward : EventArgs
-    {
-        public string Type { get; set; }
-        public double Amount { get; set; }
-    }
+    public class Reward : EventArgs { }
 
     // The part the three ad kinds share: loading, and the events they all raise.
     public abstract class AdBase

@@ -54,22 +54,7 @@ namespace SimpleJSON
 
         public int Count
         {
-            get
-            {
-                if (e.ValueKind == JsonValueKind.Array)
-                {
-                    return e.GetArrayLength();
-                }
-                int n = 0;
-                if (e.ValueKind == JsonValueKind.Object)
-                {
-                    foreach (JsonProperty p in e.EnumerateObject())
-                    {
-                        n++;
-                    }
-                }
-                return n;
-            }
+            get { return e.ValueKind == JsonValueKind.Array ? e.GetArrayLength() : 0; }
         }
 
         public string Value
@@ -110,12 +95,6 @@ namespace SimpleJSON
 
         public static implicit operator int(JSONNode n) { return n.AsInt; }
         public static implicit operator float(JSONNode n) { return n.AsFloat; }
-        public static implicit operator double(JSONNode n) { return n.AsDouble; }
-        public static implicit operator bool(JSONNode n)
-        {
-            bool b;
-            return bool.TryParse(n.Value, out b) ? b : n.AsDouble != 0;
-        }
     }
 
     public class JSONArray : JSONNode

@@ -189,4 +189,16 @@ public class RuleTests
         Play.Data.SetBool("gd_no_mark_forever", true);
         Assert.False(Mark(5, 2));
     }
+
+    [Fact]
+    public void UnderThreeStarsNeverAsksAgainAndLeavesTheStoreClosed()
+    {
+        if (Fresh.Elsewhere(this)) return;
+        var play = new Play();
+        Singleton<UIManager>.Instance.ShowView<MarkView>(View.MarkView);
+        Assert.DoesNotContain("host: open store", play.Click("StarDialog/StarGroup/Star2"));
+        Assert.Equal("btn_star", Program.Find("StarDialog/StarGroup/Star2").GetComponent<UnityEngine.UI.Image>().sprite.name);
+        Assert.Equal("btn_star1", Program.Find("StarDialog/StarGroup/Star3").GetComponent<UnityEngine.UI.Image>().sprite.name);
+        Assert.True(Play.Data.GetBool("gd_no_mark_forever"));
+    }
 }
