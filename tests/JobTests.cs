@@ -68,6 +68,7 @@ public class JobTests
     public void PlayBouncesOnTapScoresPassesAndDiamondsRecyclesLayersAndPaysTheBonus()
     {
         if (Fresh.Elsewhere(this)) return;
+        Play.Data.SetInt("gd_current_level", 1);
         var play = new Play();
         play.Click("BtnStart");
         Transform ball = Play.Ball.transform;
@@ -79,14 +80,14 @@ public class JobTests
         play.RoundsUntil(() => Play.Model.curPass >= 3 && GlobalRunningData.curDiamond >= 3 && Play.Model.totalPass == 3);
         Assert.True(play.Saw("sound: down_1") && play.Saw("sound: down_2") && play.Saw("sound: down_3"));
         Assert.Equal(3f / Play.Model.totalLayer, Program.Find("TopStatus/LevelBar/Slider/Bar").GetComponent<UnityEngine.UI.Image>().fillAmount, 3);
-        Assert.Equal("6", Play.Text("TopStatus/Score/CurScore"));
-        Assert.Equal("+1X3", Play.Text("ScoreGroup/GetScore"));
+        Assert.Equal("12", Play.Text("TopStatus/Score/CurScore"));
+        Assert.Equal("+2X3", Play.Text("ScoreGroup/GetScore"));
         Assert.DoesNotContain(Layers(), layer => layer.index == 0);
         Assert.Contains(Layers(), layer => layer.index == 6);
 
         Assert.Contains("sound: fireworks", play.Do("tap"));
-        Assert.Equal("+10", Play.Text("ScoreGroup/Bonus/BounsScore"));
-        Assert.Equal("16", Play.Text("TopStatus/Score/CurScore"));
+        Assert.Equal("+20", Play.Text("ScoreGroup/Bonus/BounsScore"));
+        Assert.Equal("32", Play.Text("TopStatus/Score/CurScore"));
         Assert.True(GameObject.Find("Fireworks").activeSelf);
     }
 
@@ -326,6 +327,7 @@ public class JobTests
         play.Do("wait 2");
         Assert.True(Play.Shown("SideMenu/List/NoAds/BtnNoAds"));
         GameObject.Find("GameManager").GetComponent<MessageRev>().HandleMessage("{\"what\":4007,\"arg1\":0,\"arg2\":0,\"extra\":\"com.helix.rush.bounce.noads\"}");
+        Assert.Contains("ad: banner hidden", play.Do());
         Assert.False(Play.Shown("SideMenu/List/NoAds/BtnNoAds"));
         Assert.Equal(new List<string> { "com.helix.rush.bounce.noads" }, Play.Data.GetList("gp_buyed_product"));
         Assert.DoesNotContain("ad: banner shown", play.Click("BtnStart") + play.Do("wait 1"));
