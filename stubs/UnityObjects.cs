@@ -72,9 +72,7 @@ namespace UnityEngine
         internal Component AddComponent(Type type)
         {
             if (type == typeof(RectTransform) || type == typeof(Transform)) return transform;
-            var c = (Component)Activator.CreateInstance(type, true);
-            c.go = this;
-            components.Add(c);
+            Component c = Scene.NewComponent(this, type);
             if (!isAsset && activeInHierarchy) Scene.Awake(c);
             return c;
         }
@@ -345,7 +343,7 @@ namespace UnityEngine
             return copy;
         }
 
-        static Component NewComponent(GameObject go, Type type)
+        internal static Component NewComponent(GameObject go, Type type)
         {
             var c = (Component)Activator.CreateInstance(type, true);
             c.go = go;

@@ -79,7 +79,7 @@ public class JobTests
 
         play.RoundsUntil(() => Play.Model.curPass >= 3 && GlobalRunningData.curDiamond >= 3 && Play.Model.totalPass == 3);
         Assert.True(play.Saw("sound: down_1") && play.Saw("sound: down_2") && play.Saw("sound: down_3"));
-        Assert.Equal(3f / Play.Model.totalLayer, Program.Find("TopStatus/LevelBar/Slider/Bar").GetComponent<UnityEngine.UI.Image>().fillAmount, 3);
+        Assert.Equal(3f / Play.Model.totalLayer, Play.Image("TopStatus/LevelBar/Slider/Bar").fillAmount, 3);
         Assert.Equal("12", Play.Text("TopStatus/Score/CurScore"));
         Assert.Equal("+2X3", Play.Text("ScoreGroup/GetScore"));
         Assert.DoesNotContain(Layers(), layer => layer.index == 0);
@@ -124,9 +124,9 @@ public class JobTests
         play.RoundsUntil(() => Play.Shown("Failed/Title"));
         Assert.Equal((int)(GlobalRunningData.curProgress * 100) + "% Completed", Play.Text("Failed/TxtComplete"));
         Assert.False(Play.Shown("Failed/BtnRestart"));
-        float fill = Program.Find("Failed/Continue/Time").GetComponent<UnityEngine.UI.Image>().fillAmount;
+        float fill = Play.Image("Failed/Continue/Time").fillAmount;
         play.Do("wait 0.5");
-        Assert.True(Program.Find("Failed/Continue/Time").GetComponent<UnityEngine.UI.Image>().fillAmount < fill);
+        Assert.True(Play.Image("Failed/Continue/Time").fillAmount < fill);
         Assert.Contains("ad: rewarded video shown", play.Click("Failed/Continue/BtnContinue") + play.Do("wait 0.5"));
         Assert.False(Play.Shown("Failed/Title"));
         Assert.Equal(GameState.TOBEGIN, Play.Game.state);
@@ -304,8 +304,8 @@ public class JobTests
         GlobalRunningData.isWudi = true;
         play.RoundsUntil(() => Play.Shown("StarDialog/StarGroup/Star4"));
         play.Click("StarDialog/StarGroup/Star4");
-        Assert.Equal("btn_star", Program.Find("StarDialog/StarGroup/Star4").GetComponent<UnityEngine.UI.Image>().sprite.name);
-        Assert.Equal("btn_star1", Program.Find("StarDialog/StarGroup/Star5").GetComponent<UnityEngine.UI.Image>().sprite.name);
+        Assert.Equal("btn_star", Play.Image("StarDialog/StarGroup/Star4").sprite.name);
+        Assert.Equal("btn_star1", Play.Image("StarDialog/StarGroup/Star5").sprite.name);
         play.Do("wait 0.5");
         Assert.False(Play.Shown("StarDialog/StarGroup/Star4"));
         Assert.False(Play.Data.GetBool("gd_no_mark_forever"));

@@ -45,6 +45,7 @@ public class Play
     }
 
     public static string Text(string path) => Program.Find(path).GetComponent<Text>().text;
+    public static Image Image(string path) => Program.Find(path).GetComponent<Image>();
     public static bool Shown(string path) => Program.Find(path) != null;
 
     // Runs frames until the condition holds, at most the given game time.

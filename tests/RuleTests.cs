@@ -197,8 +197,8 @@ public class RuleTests
         var play = new Play();
         Singleton<UIManager>.Instance.ShowView<MarkView>(View.MarkView);
         Assert.DoesNotContain("host: open store", play.Click("StarDialog/StarGroup/Star2"));
-        Assert.Equal("btn_star", Program.Find("StarDialog/StarGroup/Star2").GetComponent<UnityEngine.UI.Image>().sprite.name);
-        Assert.Equal("btn_star1", Program.Find("StarDialog/StarGroup/Star3").GetComponent<UnityEngine.UI.Image>().sprite.name);
+        Assert.Equal("btn_star", Play.Image("StarDialog/StarGroup/Star2").sprite.name);
+        Assert.Equal("btn_star1", Play.Image("StarDialog/StarGroup/Star3").sprite.name);
         Assert.True(Play.Data.GetBool("gd_no_mark_forever"));
     }
 }
