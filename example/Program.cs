@@ -82,8 +82,8 @@ public static class Program
                 else EngineHost.Click(target);
                 EngineHost.RunFrame(FRAME);
                 break;
-            case "wait":
-                int frames = (int)Math.Round(float.Parse(words[1], CultureInfo.InvariantCulture) / FRAME);
+            case "wait" when words.Length > 1 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds):
+                int frames = (int)Math.Round(seconds / FRAME);
                 for (int i = 0; i < frames; i++) EngineHost.RunFrame(FRAME);
                 break;
             case "show":

@@ -7,30 +7,26 @@ namespace UnityEngine
 {
     public static class PhoneApp
     {
-        const string Player = "com.unity3d.player.UnityPlayer";
-        const string Activity = "com.unity3d.player.UnityPlayerActivity";
-        const string Util = "com.game.twirltower.util.AppUtil";
-
-        // Answers a field read or method call; an unknown class or member throws, as a missing Java method would.
+        // Answers a field read or method call by its member name; an unknown member throws, as a missing Java method would.
         public static object Invoke(string className, string name, object[] args)
         {
-            switch (className + "." + name)
+            switch (name)
             {
-                case Player + ".currentActivity":
-                    return new AndroidJavaObject(Activity);
-                case Activity + ".isHost":
+                case "currentActivity":
+                    return new AndroidJavaObject("activity");
+                case "isHost":
                     return null;
-                case Activity + ".isDebug":
+                case "isDebug":
                     return Environment.GetEnvironmentVariable("GAME_DEBUG") == "1";
-                case Activity + ".getPackName":
+                case "getPackName":
                     return Environment.GetEnvironmentVariable("GAME_PACKAGE_NAME") ?? "com.example.balltower";
-                case Activity + ".sendMessage":
+                case "sendMessage":
                     Console.WriteLine("host: sendMessage " + string.Join(" ", args));
                     return null;
-                case Activity + ".makebrate":
+                case "makebrate":
                     Console.WriteLine("host: vibrate " + args[0]);
                     return null;
-                case Util + ".goToGooglePlayStore":
+                case "goToGooglePlayStore":
                     Console.WriteLine("host: open store");
                     return null;
             }

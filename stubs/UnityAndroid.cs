@@ -1,4 +1,4 @@
-// Stand-in for Unity's AndroidJavaClass and AndroidJavaObject: calls go by class and name to PhoneApp, the app's Java side.
+// Stand-in for Unity's AndroidJavaClass and AndroidJavaObject: calls go by member name to PhoneApp, the app's Java side.
 namespace UnityEngine
 {
     public class AndroidJavaObject

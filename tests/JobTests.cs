@@ -323,13 +323,13 @@ public class JobTests
     {
         if (Fresh.Elsewhere(this)) return;
         var play = new Play();
-        Assert.Contains("host: sendMessage 4004 0 0 com.helix.rush.bounce.noads", play.Click("SideMenu/List/NoAds/BtnNoAds"));
+        Assert.Contains("host: sendMessage 4004 0 0 " + IapDef.IAP_REMOVE_ADS, play.Click("SideMenu/List/NoAds/BtnNoAds"));
         play.Do("wait 2");
         Assert.True(Play.Shown("SideMenu/List/NoAds/BtnNoAds"));
-        GameObject.Find("GameManager").GetComponent<MessageRev>().HandleMessage("{\"what\":4007,\"arg1\":0,\"arg2\":0,\"extra\":\"com.helix.rush.bounce.noads\"}");
+        GameObject.Find("GameManager").GetComponent<MessageRev>().HandleMessage("{\"what\":4007,\"arg1\":0,\"arg2\":0,\"extra\":\"" + IapDef.IAP_REMOVE_ADS + "\"}");
         Assert.Contains("ad: banner hidden", play.Do());
         Assert.False(Play.Shown("SideMenu/List/NoAds/BtnNoAds"));
-        Assert.Equal(new List<string> { "com.helix.rush.bounce.noads" }, Play.Data.GetList("gp_buyed_product"));
+        Assert.Equal(new List<string> { IapDef.IAP_REMOVE_ADS }, Play.Data.GetList("gp_buyed_product"));
         Assert.DoesNotContain("ad: banner shown", play.Click("BtnStart") + play.Do("wait 1"));
         Assert.False(SingletonManager<MyAdManager>.Instance.ShowInterstitial());
     }
