@@ -115,6 +115,15 @@ public BallCrushUpState CrushUpState { get { return _crushUpState; } }
         hotTex      =   ResourceManager.LoadResource<Texture>("Textures/Ball/hot");          //熔岩贴图
     }
 
+    private void OnDestroy()
+    {
+        EventSingleton<EventManager>.Instance.removeEventListener(EventName.BallDead        , OnBallDead);
+        EventSingleton<EventManager>.Instance.removeEventListener(EventName.FinishGame      , OnBallDead);
+        EventSingleton<EventManager>.Instance.removeEventListener(EventName.TransSuperBall  , OnTransSuperBall);
+        EventSingleton<EventManager>.Instance.removeEventListener(EventName.EndSlow, OnEndSlow);
+        EventSingleton<EventManager>.Instance.removeEventListener<string>(EventName.ChangeSkin, OnChangeSkin);
+    }
+
     /// <summary>
     /// 状态初始化
     /// </summary>

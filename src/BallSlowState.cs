@@ -14,7 +14,7 @@ public class BallSlowState : BallStateBase
 
     public override void Update(float deltaTime)
     {
-        rY = Random.Range(0, 1);
+        rY = Random.Range(0f, 1f);
         sphere.transform.Rotate(-curSpeed * 2, rY * 2, 0);
     }
 

@@ -22,6 +22,16 @@ public class EventDispatcher
 
     public void removeEventListener(string name, Action listener)
     {
+        Remove(name, listener);
+    }
+
+    public void removeEventListener<T>(string name, Action<T> listener)
+    {
+        Remove(name, listener);
+    }
+
+    private void Remove(string name, Delegate listener)
+    {
         List<Delegate> list;
         if (listeners.TryGetValue(name, out list))
         {

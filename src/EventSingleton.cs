@@ -15,7 +15,8 @@ public class EventSingleton<T> : EventDispatcher
 				lock (_lock)
 				{
 					// T needs a public parameterless constructor, or Activator throws here.
-					_instance = (T) Activator.CreateInstance(typeof(T));
+					if (_instance == null)
+						_instance = (T) Activator.CreateInstance(typeof(T));
 				}
 			}
 			return _instance;

@@ -11,6 +11,7 @@ public class ObstacleBase:MonoBehaviour
 
     public virtual void Init()
     {
+        EventSingleton<EventManager>.Instance.removeEventListener(EventName.TransSuperBall, OnTransSuperBall);
         EventSingleton<EventManager>.Instance.addEventListener(EventName.TransSuperBall, OnTransSuperBall);
         rorateDir = dirArr[Random.Range(0, 2)];
         rorateSpeed = 1.6f;
@@ -43,6 +44,11 @@ public class ObstacleBase:MonoBehaviour
     private void OnTransSuperBall()
     {
         rorateSpeed = 0.5f;
+    }
+
+    private void OnDestroy()
+    {
+        EventSingleton<EventManager>.Instance.removeEventListener(EventName.TransSuperBall, OnTransSuperBall);
     }
 
     public void SetIndex(int i)

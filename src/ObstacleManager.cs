@@ -438,8 +438,8 @@ public class ObstacleManager : SingletonManager<ObstacleManager>
                 childObj.transform.SetParent(empty.transform);
                 childObj.transform.localPosition = Vector3.zero;
                 childObj.transform.localRotation = Quaternion.Euler(0, ebjCurAngle + i * childAngle, 0);
-                // 15 is half of a 30-degree slice.
-                dirArr[i] = GetVectorByAngle(ebjCurAngle - 15 + i * childAngle);//中点方向
+                // Half a slice back from where it starts is its midpoint.
+                dirArr[i] = GetVectorByAngle(ebjCurAngle - childAngle / 2f + i * childAngle);//中点方向
             }
 
         }
@@ -459,7 +459,7 @@ public class ObstacleManager : SingletonManager<ObstacleManager>
                 childObj.transform.SetParent(empty.transform);
                 childObj.transform.localPosition = Vector3.zero;
                 childObj.transform.localRotation = Quaternion.Euler(0, ebjCurAngle + j * childAngle + j / childTrueNum * otherAngle, 0);
-                dirArr[j] = GetVectorByAngle(ebjCurAngle - 15 + j * childAngle + j / childTrueNum * otherAngle);
+                dirArr[j] = GetVectorByAngle(ebjCurAngle - childAngle / 2f + j * childAngle + j / childTrueNum * otherAngle);
             }
         }
         StartCoroutine(DoCrushSeparate(ModelType.Sector, empty, dirArr));

@@ -119,7 +119,7 @@ public class ResourceManager
                 Debug.LogWarning("Not a AudioClip: " + path);
             }
         }
-        return LoadResource(path, true, TYPE_AUDIOCLIP) as AudioClip;
+        return null;
     }
 
 	public static string RemoveFileExtension(string name)

@@ -16,6 +16,13 @@ public class SoundManager : MonoBehaviour
         EventSingleton<EventManager>.Instance.addEventListener<string>(EventName.PlayOneSound, PlayOneSound);
     }
 
+    void OnDestroy()
+    {
+        EventSingleton<EventManager>.Instance.removeEventListener<string>(EventName.PlaySound, PlaySound);
+        EventSingleton<EventManager>.Instance.removeEventListener<string>(EventName.PlayDisposeSound, PlayDisposeSound);
+        EventSingleton<EventManager>.Instance.removeEventListener<string>(EventName.PlayOneSound, PlayOneSound);
+    }
+
     void PlaySound(string soundName)
     {
         PlaySound(soundName, true);

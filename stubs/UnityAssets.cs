@@ -43,10 +43,10 @@ namespace UnityEngine
 
     public class MeshRenderer : Renderer { }
 
-    // PlayOneShot prints "sound: NAME" instead of playing.
+    // PlayOneShot prints "sound: NAME" instead of playing; with no clip it plays nothing.
     public class AudioSource : Behaviour
     {
-        public void PlayOneShot(AudioClip clip) => Console.WriteLine("sound: " + clip.name);
+        public void PlayOneShot(AudioClip clip) { if (clip != null) Console.WriteLine("sound: " + clip.name); }
         public void Stop() { }
     }
 

@@ -114,6 +114,12 @@ public class JobTests
         Assert.True(play.WaitFor(() => Play.Ball.GetBallState() == Play.Ball.DownState || Play.Game.state == GameState.OVER, 10));
         Assert.True(play.Saw("sound: crush_2"));
         Assert.Equal(passed + Math.Min(5, layers - passed), Play.Model.totalPass);
+
+        // A ball that is gone, as after a scene unload, hears no more events.
+        UnityEngine.Object.DestroyImmediate(Play.Ball.gameObject);
+        play.Do();
+        EventSingleton<EventManager>.Instance.dispatchEvent(EventName.TransSuperBall);
+        Assert.DoesNotContain("sound: slow", play.Do());
     }
 
     [Fact]
@@ -350,6 +356,13 @@ public class JobTests
         play.RoundsUntil(() => Play.Shown("Passed/Title"));
         play.Do("wait 1");
         Assert.True(play.Saw("ad: interstitial shown"));
+
+        // A video's reward may ask for the next video, whose reward is paid in turn.
+        int paid = 0;
+        MyAdManager ads = SingletonManager<MyAdManager>.Instance;
+        Assert.True(ads.ShowRewardVideo(() => ads.ShowRewardVideo(() => paid++)));
+        play.Do("wait 1");
+        Assert.Equal(1, paid);
     }
 
     [Fact]
@@ -365,5 +378,10 @@ public class JobTests
         play.RoundsUntil(() => hits > 0 && Play.Shown("Passed/Title"));
         Assert.True(play.Saw("sound: down_1") && play.Saw("sound: eletic") && play.Saw("sound: crush_1"));
         Assert.True(play.Saw("host: vibrate 100"));
+        // A name with no clip plays nothing, and play goes on.
+        play.Do();
+        EventSingleton<EventManager>.Instance.dispatchEvent<string>(EventName.PlaySound, "no_such_clip");
+        EventSingleton<EventManager>.Instance.dispatchEvent<string>(EventName.PlaySound, "jump");
+        Assert.Equal("sound: jump", play.Do().Trim());
     }
 }

@@ -39,16 +39,17 @@ namespace CommonCode
         void Update()
         {
             // Callbacks run here rather than inside SDK event handlers. Each flag is cleared
-            // before its delegate runs, and each delegate is set to null after one call, so it
-            // fires at most once per show. A flag raised while no delegate is set is simply
-            // consumed.
+            // before its delegate runs, and each delegate is set to null before its one call, so it
+            // fires at most once per show and a callback may store the next show's delegate. A flag
+            // raised while no delegate is set is simply consumed.
             if (needRunOnAdsFinish)
             {
                 needRunOnAdsFinish = false;
                 if (onAdsFinishDelegate != null)
                 {
-                    onAdsFinishDelegate();
+                    System.Action onFinish = onAdsFinishDelegate;
                     onAdsFinishDelegate = null;
+                    onFinish();
                 }
             }
             if (needRunOnAdsFail)
@@ -56,8 +57,9 @@ namespace CommonCode
                 needRunOnAdsFail = false;
                 if (onAdsFailDelegate != null)
                 {
-                    onAdsFailDelegate();
+                    System.Action onFail = onAdsFailDelegate;
                     onAdsFailDelegate = null;
+                    onFail();
                 }
             }
         }
