@@ -12,19 +12,19 @@ public class CubeObstacle : ObstacleBase
 
     public override void FixedUpdate()
     {
-        if (EventSingleton<GameController>.Instance.state == GameState.OVER || !needRorate)
+        if (EventSingleton<GameController>.Instance.state == GameState.OVER || !needRotate)
         {
             return;
         }
         base.Update();
 
-        this.transform.RotateAround(Vector3.zero, Vector3.up, rorateDir * rorateSpeed);
+        this.transform.RotateAround(Vector3.zero, Vector3.up, rotateDir * rotateSpeed);
     }
 
-    public override void SetSeriesRoration(int part, float time, float angle)
+    public override void SetSeriesRotation(int part, float time, float angle)
     {
-        float curAngle = angleArr[part] - time * rorateSpeed * rorateDir * 60;
-        Debug.LogFormat(">>>Cube设置角度为：{0},{1},{2},{3}", curAngle, time, angle, time * rorateSpeed * rorateDir);
+        float curAngle = angleArr[part] - time * rotateSpeed * rotateDir * 60;
+        Debug.LogFormat(">>>Cube设置角度为：{0},{1},{2},{3}", curAngle, time, angle, time * rotateSpeed * rotateDir);
         this.transform.RotateAround(Vector3.zero, Vector3.up, -curRotate);
         this.transform.RotateAround(Vector3.zero, Vector3.up, -curAngle);
     }

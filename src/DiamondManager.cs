@@ -33,11 +33,11 @@ public class DiamondManager : SingletonManager<DiamondManager>
     /// 回收宝石
     /// </summary>
     /// <param name="obj"></param>
-    public void RecyleObs(GameObject obj)
+    public void RecycleObs(GameObject obj)
     {
         // The object is deactivated before it goes back to the pool, and CreateObjs activates it
         // again.
         obj.SetActive(false);
-        ObjectPool.Instance.RecyleObject(DIAMOND, obj);
+        ObjectPool.Instance.RecycleObject(DIAMOND, obj);
     }
 }

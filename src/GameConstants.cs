@@ -4,10 +4,10 @@ public static class GameConstants
     /// Column name used for localized text in the skin sheet.
     /// </summary>
     public static string CUR_LANGUAGE = "English";
-	public const float DEFAULT_OBSTACLE_RORATE_SPEED = 1.6f;
+	public const float DEFAULT_OBSTACLE_ROTATE_SPEED = 1.6f;
 	public const float DEFAULT_OBSTACLE_WIDTH = 2.5f;
 	public const float DEFAULT_OBSTACLE_GAP = 3.5f;
-	public static float DEFAULT_HERIZON_SPEED = 10f;
+	public static float DEFAULT_HORIZONTAL_SPEED = 10f;
 	public static float DEFAULT_VERTICAL_GRAVITY = 80f;
 	/// <summary>
 	/// Has no initializer, so it stays 0 until something assigns it.
@@ -21,7 +21,7 @@ public static class GameConstants
 	public const float DEFAULT_UP_SINGLE = 25f;
 	public const float DEFAULT_MAX_SPEED = 12.0f;
 	public const float DEFAULT_SLOW_SPEED = 1f;
-	public const float DEFAULT_SLOW_RORATE_SPEED = 0.5f;
+	public const float DEFAULT_SLOW_ROTATE_SPEED = 0.5f;
 	
 	// 加速级配置参数
 	public static float DEFAULT_SUPER_SPEED = 24f;
@@ -50,7 +50,7 @@ public static class GameConstants
 	/// <summary>
 	/// Key names for tuned values. They are not the values themselves.
 	/// </summary>
-	public const string CONFIG_HERIZON_SPEED = "config_herizon_speed";
+	public const string CONFIG_HORIZONTAL_SPEED = "config_herizon_speed";
 	public const string CONFIG_VERTICAL_GRAVITY = "config_vertical_gravity";
 	public const string CONFIG_CRUSH_SPEED = "config_crush_speed";
 	public const string CONFIG_SUPER_SPEED = "config_super_speed";

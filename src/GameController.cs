@@ -36,7 +36,7 @@ public class GameController : SingletonController<GameController>
     /// <summary>
     /// Fixed size of obsArr and absPosYArr, so a level must never hold more than this many layers.
     /// </summary>
-    public const int MAX_BOS_COUNT = 50;
+    public const int MAX_OBS_COUNT = 50;
 
     private GameData gameData;
 
@@ -129,8 +129,8 @@ public class GameController : SingletonController<GameController>
         gameData = GameData.GetInstance();
         modelList = new List<ModelData>();
         obsQueue = new Queue<ObstacleData>();
-        absPosYArr = new float[MAX_BOS_COUNT];
-        obsArr = new GameObject[MAX_BOS_COUNT];
+        absPosYArr = new float[MAX_OBS_COUNT];
+        obsArr = new GameObject[MAX_OBS_COUNT];
         obsParent = GameObject.Find("ObstacleParent");
         pillar = GameObject.Find("Pillar");
         camera = GameObject.Find("Main Camera");
@@ -186,7 +186,7 @@ public class GameController : SingletonController<GameController>
         hasDefend = false;         //当前是否免死一次
         // Set past every valid index so no layer is built as a super layer until a super run
         // starts.
-        superStartIndex = MAX_BOS_COUNT;        //超级状态开始的障碍物索引
+        superStartIndex = MAX_OBS_COUNT;        //超级状态开始的障碍物索引
 
         baseObj.SetActive(false);
         bgUpMat.SetColor("_TintColor", Color.red);
@@ -251,14 +251,14 @@ public class GameController : SingletonController<GameController>
         while (obsQueue.Count > 0)
         {
             ObstacleData temp = obsQueue.Dequeue();
-            SingletonManager<ObstacleManager>.Instance.RecyleObs(temp);
+            SingletonManager<ObstacleManager>.Instance.RecycleObs(temp);
         }
 
         for (int i = diamondParent.transform.childCount - 1; i >= 0; i--)
         {
             if (diamondParent.transform.GetChild(i).gameObject.activeInHierarchy)
             {
-                SingletonManager<DiamondManager>.Instance.RecyleObs(diamondParent.transform.GetChild(i).gameObject);
+                SingletonManager<DiamondManager>.Instance.RecycleObs(diamondParent.transform.GetChild(i).gameObject);
             }
         }
         
@@ -348,7 +348,7 @@ public class GameController : SingletonController<GameController>
         float gap = Random.Range(MIN_DOWN_TIME, MAX_DOWN_TIME);
         seriesT += gap;
         Debug.Log(">>>>设置连续：" + listIndex + "__" + seriesT);
-        obsArr[listIndex].GetComponent<ObstacleBase>().SetSeriesRoration((int)modelList[listIndex].parts, seriesT, modelList[listIndex].angle);
+        obsArr[listIndex].GetComponent<ObstacleBase>().SetSeriesRotation((int)modelList[listIndex].parts, seriesT, modelList[listIndex].angle);
     }
 
     private float GetMidY(int index)
@@ -383,7 +383,7 @@ public class GameController : SingletonController<GameController>
             if (absCam - camera.transform.localPosition.y > 2.0f * obsGap)
             {
                 ObstacleData temp = obsQueue.Dequeue();
-                SingletonManager<ObstacleManager>.Instance.RecyleObs(temp);
+                SingletonManager<ObstacleManager>.Instance.RecycleObs(temp);
 
                 LoadNewObs();
 
@@ -551,7 +551,7 @@ public class GameController : SingletonController<GameController>
     {
         Debug.Log(">>>Dead");
         hasDead = true;
-        GlobalRunningData.cotinueWinCount = 0;
+        GlobalRunningData.continueWinCount = 0;
         continueDiamond = 0;
         deadCount++;
 
@@ -581,8 +581,8 @@ public class GameController : SingletonController<GameController>
 
         if (!hasDead)
         {
-            GlobalRunningData.cotinueWinCount++;
-            SingletonManager<AchievementManager>.Instance.AchieveSomeThing(AchieveType.PassLvWithoutDie, GlobalRunningData.cotinueWinCount);
+            GlobalRunningData.continueWinCount++;
+            SingletonManager<AchievementManager>.Instance.AchieveSomeThing(AchieveType.PassLvWithoutDie, GlobalRunningData.continueWinCount);
         }
 
         GameDone();
@@ -605,7 +605,7 @@ public class GameController : SingletonController<GameController>
     //吃钻石
     private void OnEatDiamond(GameObject obj)
     {
-        SingletonManager<DiamondManager>.Instance.RecyleObs(obj);
+        SingletonManager<DiamondManager>.Instance.RecycleObs(obj);
         Singleton<GameModel>.Instance.diamondNum++;
         continueDiamond++;
         if (!inSuper)

@@ -8,7 +8,7 @@ public class GlobalRunningData
 	public static int curDiamond;
 	
 	public static float curPlayTime;
-	public static int cotinueWinCount; // 连胜次数
+	public static int continueWinCount; // 连胜次数
 	public static float totalPlayTime;
 	public static bool isWudi;  //是否是无敌模式
 	public static int completeTime;  // 当进度条达到100%时，得到的分数

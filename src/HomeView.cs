@@ -197,7 +197,7 @@ public class HomeView : UIBase
 
     void OnClickBtnVideo(GameObject obj)
     {
-        if(!SingletonManager<MyAdManager>.Instance.IsRewardVidieoReady())
+        if(!SingletonManager<MyAdManager>.Instance.IsRewardVideoReady())
         {
             objNoVideos.SetActive(true);
             return;

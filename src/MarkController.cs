@@ -46,7 +46,7 @@ public class MarkController : SingletonController<MarkController>
 
         Debug.Log(">>>MarkController FinishGame:"+ curDay+"__"+GameData.GetInstance().GetInt("gd_cur_mark_date_count"));
         //展示打分界面
-        if (curLv == GameConstants.CF_FIRST_MARK_LEVEL || (GlobalRunningData.cotinueWinCount >= GameConstants.CF_MARK_INTERVAL_WIN))
+        if (curLv == GameConstants.CF_FIRST_MARK_LEVEL || (GlobalRunningData.continueWinCount >= GameConstants.CF_MARK_INTERVAL_WIN))
         {
             ShowView();
         }
@@ -54,7 +54,7 @@ public class MarkController : SingletonController<MarkController>
 
     void ShowView()
     {
-        GlobalRunningData.cotinueWinCount = 0;
+        GlobalRunningData.continueWinCount = 0;
         int curCount = GameData.GetInstance().GetInt("gd_cur_mark_date_count");
         GameData.GetInstance().SetInt("gd_cur_mark_date_count", curCount + 1);
         Singleton<UIManager>.Instance.ShowView<MarkView>(View.MarkView);

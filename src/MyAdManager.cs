@@ -23,10 +23,10 @@ public class MyAdManager : SingletonManager<MyAdManager>
     /// <summary>
     /// The SDK is initialised before the banner, interstitial and rewarded video are set up.
     /// </summary>
-    public void Init(bool isRealease)
+    public void Init(bool isRelease)
     {
         string file_name = string.Empty;
-        if (isRealease)
+        if (isRelease)
         {
             file_name = "ads_config_android_release";
         }
@@ -55,7 +55,7 @@ public class MyAdManager : SingletonManager<MyAdManager>
         // this class never sets.
         if(proId== IapDef.IAP_REMOVE_ADS)
         {
-            AdsManager.instance.setBannerVisiable(false);
+            AdsManager.instance.setBannerVisible(false);
             
         }
     }
@@ -72,14 +72,14 @@ public class MyAdManager : SingletonManager<MyAdManager>
         }
         if (!showBanner)
         {
-            AdsManager.instance.setBannerVisiable(showBanner);
+            AdsManager.instance.setBannerVisible(showBanner);
             return true;
         }
         if (AdsManager.instance.isBannerValid() == false)
         {
             return false;
         }
-        AdsManager.instance.setBannerVisiable(showBanner);
+        AdsManager.instance.setBannerVisible(showBanner);
         return true;
     }
 
@@ -107,7 +107,7 @@ public class MyAdManager : SingletonManager<MyAdManager>
         return true;
     }
 
-    public bool IsRewardVidieoReady()
+    public bool IsRewardVideoReady()
     {
         return AdsManager.instance.isRewardedVideoValid(GameConstants.ADS_REWARDED_VIDEO);
     }

@@ -42,7 +42,7 @@ public class ObjectPool : SingletonManager<ObjectPool> {
     }
 
 
-    public void RecyleObject(string oType,GameObject obj)
+    public void RecycleObject(string oType,GameObject obj)
     {
         // The list for a key is created on first recycle, so no key exists until something is
         // returned.

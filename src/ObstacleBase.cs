@@ -4,18 +4,18 @@ public class ObstacleBase:MonoBehaviour
 {
     public int index;
     protected float curRotate;
-    protected float rorateSpeed;
-    protected bool needRorate;
-    protected int rorateDir = 1;
+    protected float rotateSpeed;
+    protected bool needRotate;
+    protected int rotateDir = 1;
     protected int[] dirArr = new int[] { -1, 1 };
 
     public virtual void Init()
     {
         EventSingleton<EventManager>.Instance.removeEventListener(EventName.TransSuperBall, OnTransSuperBall);
         EventSingleton<EventManager>.Instance.addEventListener(EventName.TransSuperBall, OnTransSuperBall);
-        rorateDir = dirArr[Random.Range(0, 2)];
-        rorateSpeed = 1.6f;
-        needRorate = true;
+        rotateDir = dirArr[Random.Range(0, 2)];
+        rotateSpeed = 1.6f;
+        needRotate = true;
     }
 
     public virtual void Update()
@@ -28,22 +28,22 @@ public class ObstacleBase:MonoBehaviour
 
     }
 
-    public int GetRorateDir()
+    public int GetRotateDir()
     {
-        return rorateDir;
+        return rotateDir;
     }
 
-    public virtual void SetSeriesRoration(int part, float time, float angle)
+    public virtual void SetSeriesRotation(int part, float time, float angle)
     { }
 
-    public void StopRorate()
+    public void StopRotate()
     {
-        needRorate = false;
+        needRotate = false;
     }
 
     private void OnTransSuperBall()
     {
-        rorateSpeed = 0.5f;
+        rotateSpeed = 0.5f;
     }
 
     private void OnDestroy()

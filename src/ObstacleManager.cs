@@ -60,7 +60,7 @@ public class ObstacleManager : SingletonManager<ObstacleManager>
         // Negated so the fall moves downward. DestroyByCollider overwrites this on every hit, so
         // the configured value only lasts until the first hit.
         leaveGravity = -GameData.GetInstance().GetFloat("config_vertical_gravity", GameConstants.DEFAULT_VERTICAL_GRAVITY);
-        leaveSpeed = GameConstants.DEFAULT_HERIZON_SPEED;
+        leaveSpeed = GameConstants.DEFAULT_HORIZONTAL_SPEED;
 
         //模型数组
         var modelSheet = ResourceManager.LoadSheet("model");
@@ -73,7 +73,7 @@ public class ObstacleManager : SingletonManager<ObstacleManager>
         }
 
         //模型难度表
-        var diffcultySheet = ResourceManager.LoadSheet("data_obstacle_difficulty");
+        var difficultySheet = ResourceManager.LoadSheet("data_obstacle_difficulty");
         difficultDic = new Dictionary<int, List<int>>();
         // Only buckets 0 to 4 exist. A difficulty outside that range throws at the Add below.
         for (int i = 0; i < 5; i++)
@@ -82,9 +82,9 @@ public class ObstacleManager : SingletonManager<ObstacleManager>
         }
         {
             int diff = 0;
-            for (int i = 0; i < diffcultySheet.Count; i++)
+            for (int i = 0; i < difficultySheet.Count; i++)
             {
-                diff = (int)diffcultySheet[i]["difficulty"];
+                diff = (int)difficultySheet[i]["difficulty"];
                 // Row i of the difficulty sheet is used as an index into modelArray. Both sheets
                 // must list models in the same order, and the difficulty sheet must not have more
                 // rows than the model sheet.
@@ -131,9 +131,9 @@ public class ObstacleManager : SingletonManager<ObstacleManager>
         return resultDataList;
     }
 
-    public ModelData GetRandomModel(int difficluty)
+    public ModelData GetRandomModel(int difficulty)
     {
-        var list = difficultDic[difficluty];
+        var list = difficultDic[difficulty];
         // The int Range excludes its max, so r is in [0, Count). An empty bucket gives r = 0 and
         // list[0] throws.
         int r = Random.Range(0, list.Count);
@@ -231,7 +231,7 @@ public class ObstacleManager : SingletonManager<ObstacleManager>
         DestroyImmediate(objParent);
     }
 
-    public void RecyleObs(ObstacleData obsData)
+    public void RecycleObs(ObstacleData obsData)
     {
         if (obsData.obs != null)
         {
@@ -277,7 +277,7 @@ public class ObstacleManager : SingletonManager<ObstacleManager>
             meshArr[i].material = crushMat;
         }
 
-        obj.GetComponent<ObstacleBase>().StopRorate();
+        obj.GetComponent<ObstacleBase>().StopRotate();
 
         StartCoroutine(DoCrush(obj, data));
         Debug.Log(">>>方向：" + obj.transform.right);
@@ -424,7 +424,7 @@ public class ObstacleManager : SingletonManager<ObstacleManager>
         empty.transform.SetParent(ParentTrans);
         empty.transform.localPosition = obj.transform.localPosition;
         float objAngle = obj.transform.localEulerAngles.y;
-        float ebjCurAngle = data.angle < 120 ? objAngle : objAngle - data.angle;
+        float objCurAngle = data.angle < 120 ? objAngle : objAngle - data.angle;
         //生成子对象
         int childTrueNum = 1;
         Vector3[] dirArr = null;
@@ -437,9 +437,9 @@ public class ObstacleManager : SingletonManager<ObstacleManager>
                 GameObject childObj = Singleton<SectorCreater>.Instance.CreateCylinder(width, childAngle, data.thick, false);
                 childObj.transform.SetParent(empty.transform);
                 childObj.transform.localPosition = Vector3.zero;
-                childObj.transform.localRotation = Quaternion.Euler(0, ebjCurAngle + i * childAngle, 0);
+                childObj.transform.localRotation = Quaternion.Euler(0, objCurAngle + i * childAngle, 0);
                 // Half a slice back from where it starts is its midpoint.
-                dirArr[i] = GetVectorByAngle(ebjCurAngle - childAngle / 2f + i * childAngle);//中点方向
+                dirArr[i] = GetVectorByAngle(objCurAngle - childAngle / 2f + i * childAngle);//中点方向
             }
 
         }
@@ -458,8 +458,8 @@ public class ObstacleManager : SingletonManager<ObstacleManager>
                 GameObject childObj = Singleton<SectorCreater>.Instance.CreateCylinder(width, childAngle, data.thick, false);
                 childObj.transform.SetParent(empty.transform);
                 childObj.transform.localPosition = Vector3.zero;
-                childObj.transform.localRotation = Quaternion.Euler(0, ebjCurAngle + j * childAngle + j / childTrueNum * otherAngle, 0);
-                dirArr[j] = GetVectorByAngle(ebjCurAngle - childAngle / 2f + j * childAngle + j / childTrueNum * otherAngle);
+                childObj.transform.localRotation = Quaternion.Euler(0, objCurAngle + j * childAngle + j / childTrueNum * otherAngle, 0);
+                dirArr[j] = GetVectorByAngle(objCurAngle - childAngle / 2f + j * childAngle + j / childTrueNum * otherAngle);
             }
         }
         StartCoroutine(DoCrushSeparate(ModelType.Sector, empty, dirArr));

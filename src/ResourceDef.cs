@@ -53,5 +53,5 @@ public class ResourceDef
 	public const string SOUND_JUMP = "jump";
 	public const string SOUND_SLOW = "slow";
 	public const string SOUND_BOTTOM = "bottom";
-	public const string SOUND_ELETC = "eletic";
+	public const string SOUND_ELECTRIC = "eletic";
 }

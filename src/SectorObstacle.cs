@@ -13,19 +13,19 @@ public class SectorObstacle : ObstacleBase
 
     public override void FixedUpdate()
     {
-        if (EventSingleton<GameController>.Instance.state == GameState.OVER || !needRorate)
+        if (EventSingleton<GameController>.Instance.state == GameState.OVER || !needRotate)
         {
             return;
         }
         base.Update();
 
-        this.transform.Rotate(0, rorateDir * rorateSpeed, 0);
+        this.transform.Rotate(0, rotateDir * rotateSpeed, 0);
     }
     //设置成行组合
-    public override void SetSeriesRoration(int part, float time, float angle)
+    public override void SetSeriesRotation(int part, float time, float angle)
     {
-        float curAngle = angleArr[part] - angle / 2 - time * rorateSpeed * rorateDir * 60;
-        Debug.LogFormat(">>>Sector设置角度为：{0},{1},{2},{3}", curAngle, time, angle, time * rorateSpeed * rorateDir);
+        float curAngle = angleArr[part] - angle / 2 - time * rotateSpeed * rotateDir * 60;
+        Debug.LogFormat(">>>Sector设置角度为：{0},{1},{2},{3}", curAngle, time, angle, time * rotateSpeed * rotateDir);
         this.transform.localRotation = Quaternion.Euler(0, -curAngle, 0);
     }
 

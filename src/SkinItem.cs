@@ -164,7 +164,7 @@ public class SkinItem : MonoBehaviour
 					break;
 				case AchieveType.PassLvWithoutDie:
 					// A session value from GlobalRunningData, not a saved one.
-					curValue = GlobalRunningData.cotinueWinCount;
+					curValue = GlobalRunningData.continueWinCount;
 					break;
 				default:
 					curValue = 0;

@@ -145,7 +145,7 @@ public class StatCode
 	/** 未读红点出现继而弹出新闻列表的新闻弹窗，点击X的次数 **/
 	public const String VOXEL_GAME_NEWS_CLOSE = "voxel_feedgamenews_close";
 	/** 未读红点出现继而弹出奖励弹窗的，点击X的次数 **/
-	public const String VOXEL_GAME_NEWS_REWARDS_COLSE = "voxel_feedreward_close";
+	public const String VOXEL_GAME_NEWS_REWARDS_CLOSE = "voxel_feedreward_close";
 	/** 设置界面中新内容提示开关按钮切换状态 **/
 	public const String VOXEL_GAME_NEWS_SETTING_SWITCH = "voxel_feedsetting_switch";
 	/** 新闻列表item点击事件 **/

@@ -174,7 +174,7 @@ public class RuleTests
         {
             Play.Data.SetInt("gd_current_level", savedLevel);
             // GameController adds this win to the streak and raises the level before MarkController looks.
-            GlobalRunningData.cotinueWinCount = winStreak - 1;
+            GlobalRunningData.continueWinCount = winStreak - 1;
             return Round(play, true).Contains("[MarkView]");
         }
         Assert.False(Mark(4, 5));

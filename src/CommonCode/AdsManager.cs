@@ -83,7 +83,7 @@ namespace CommonCode
                 Debug.Log(TAG + "bannerView.OnAdLoaded");
                 isBannerLoaded = true;
 
-                if (bannerVisiable)
+                if (bannerVisible)
                 {
                     bannerView.Show();
                 }
@@ -329,21 +329,21 @@ namespace CommonCode
             }
         }
 
-        public bool IsBannerVisiable { get { return bannerVisiable;  } }
-        bool bannerVisiable = false;
+        public bool IsBannerVisible { get { return bannerVisible;  } }
+        bool bannerVisible = false;
         /// <summary>
         /// Before initBanner the call returns without recording the request, so a later load will
         /// not apply it.
         /// </summary>
-        public void setBannerVisiable(bool visiable)
+        public void setBannerVisible(bool visible)
         {
-            Debug.Log(TAG+"setBannerVisiable " + visiable);
+            Debug.Log(TAG+"setBannerVisible " + visible);
             if (bannerView == null)
             {
                 return;
             }
-            bannerVisiable = visiable;
-            if (visiable)
+            bannerVisible = visible;
+            if (visible)
             {
                 bannerView.Show();
             }
