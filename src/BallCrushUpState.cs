@@ -11,7 +11,7 @@ public class BallCrushUpState : BallUpState
     {
         // Bounces faster than a normal tap, which uses 15, and keeps lowestHeight instead of
         // resetting it.
-        curSpeed        =   20;
+        curSpeed        =   GameConstants.DEFAULT_CRUSH_UP_SPEED;
         localPos        =   ball.transform.localPosition;
         curUp           =   0;
         if (localPos.y < lowestHeight)

@@ -10,9 +10,9 @@ public class BallDownState : BallStateBase
 
     public BallDownState(GameObject ball, GameObject camera, GameObject pillar, GameObject background) : base(ball, camera, pillar, background)
     {
-        gravity = -17.0f;
+        gravity = -GameConstants.DEFAULT_DOWN_GRAVITY;
         // Terminal velocity. At gravity -17 the fall speed reaches -12 after about 0.7 s.
-        maxSpeed = -12.0f;
+        maxSpeed = -GameConstants.DEFAULT_MAX_SPEED;
     }
 
     public override void Update(float deltaTime)

@@ -9,7 +9,7 @@ public class BallSlowState : BallStateBase
     private float curTime;
     public BallSlowState(GameObject ball, GameObject camera, GameObject pillar, GameObject background) : base(ball, camera, pillar, background) {
         // Sinks slowly at a constant 1 unit per second with no gravity.
-        curSpeed        =   -1;
+        curSpeed        =   -GameConstants.DEFAULT_SLOW_SPEED;
     }
 
     public override void Update(float deltaTime)
@@ -40,7 +40,7 @@ public class BallSlowState : BallStateBase
 
     public override void ResetState()
     {
-        curSpeed    =   -1;
+        curSpeed    =   -GameConstants.DEFAULT_SLOW_SPEED;
         curTime     =   0;
     }
 }

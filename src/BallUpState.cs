@@ -18,9 +18,9 @@ public class BallUpState : BallStateBase
     {
         // Strong gravity makes the rise short. From 15 the speed reaches 0 after about 0.13 s,
         // covering about 0.98 units.
-        gravity         =   -115.0f;
+        gravity         =   -GameConstants.DEFAULT_UP_GRAVITY;
         lowestHeight    =   ball.transform.localPosition.y;
-        upBorder        =   7f;
+        upBorder        =   GameConstants.DEFAULT_UP_DISTANCE;
     }
 
     public override void Update(float deltaTime)
@@ -67,7 +67,7 @@ public class BallUpState : BallStateBase
 
     public override void ResetState()
     {
-        curSpeed        =   15f;
+        curSpeed        =   GameConstants.DEFAULT_UP_SPEED;
         localPos        =   ball.transform.localPosition;
         curUp           =   0;
         if (localPos.y < lowestHeight)
@@ -80,7 +80,7 @@ public class BallUpState : BallStateBase
     public override void FingerTouch()
     {
         // Tapping during a rise restarts it at full speed without changing lowestHeight.
-        curSpeed    =   15f;
+        curSpeed    =   GameConstants.DEFAULT_UP_SPEED;
         curUp       =   0;
     }
 }

@@ -8,8 +8,7 @@ using DG.Tweening;
 public class GameController : SingletonController<GameController>
 {
     /// <summary>
-    /// Layers kept alive at once; also caps the "down_N" pass sound index and is the pass streak
-    /// that triggers super crush on a gem pickup.
+    /// Layers kept alive at once; also caps the "down_N" pass sound index.
     /// </summary>
     private const int OBS_COUNT_ONE_SCREEN = 6;    //一屏6个障碍
 
@@ -18,6 +17,9 @@ public class GameController : SingletonController<GameController>
     /// and lights the ball's thunder effect.
     /// </summary>
     public const int CRUSH_ONE = 3;                 //超级破坏需要的第一级条件
+    /// <summary>
+    /// A pass streak of this many or more when a gem is eaten starts the super crush.
+    /// </summary>
     public const int CRUSH_TWO = 6;                 //超级破坏需要的第二级条件
 
     private const float CONTINUE_HIGH = 3.5f;            //衔接高度
@@ -239,10 +241,10 @@ public class GameController : SingletonController<GameController>
 
     private void InitObs()
     {
-        camera.transform.SetLocalPosY(6f);
-        pillar.transform.SetLocalPosY(1f);
-        ball.transform.SetLocalPosY(5f);
-        background.transform.SetLocalPosY(-23f);
+        camera.transform.SetLocalPosY(GameConstants.CAMERA_POSY);
+        pillar.transform.SetLocalPosY(GameConstants.PILLAR_POSY);
+        ball.transform.SetLocalPosY(GameConstants.BALL_POSY);
+        background.transform.SetLocalPosY(GameConstants.BACKGROUND_POSY);
 
         InitLevelTheme();
 
@@ -355,7 +357,7 @@ public class GameController : SingletonController<GameController>
     {
         // Before any layer is passed, the ball goes back to a fixed height.
         if (index < 1)
-            return (5f);
+            return GameConstants.BALL_POSY;
 
         // Clamped so a continue after the last layer still reads a valid entry.
         if (index >= modelList.Count) index = modelList.Count - 1;
@@ -614,7 +616,7 @@ public class GameController : SingletonController<GameController>
         }
         
         //设置破坏条件
-        if (Singleton<GameModel>.Instance.curPass >= OBS_COUNT_ONE_SCREEN)
+        if (Singleton<GameModel>.Instance.curPass >= CRUSH_TWO)
         {
             inSuper = true;
             globalDispatcher.dispatchEvent(EventName.TransSuperBall);

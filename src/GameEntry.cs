@@ -13,7 +13,7 @@ public class GameEntry : MonoBehaviour {
     {
         // vSync must be off for targetFrameRate to take effect.
         QualitySettings.vSyncCount = 0;
-        Application.targetFrameRate = 60;
+        Application.targetFrameRate = GameConstants.TARGET_FRAME;
         GlobalRunningData.isDebug = AppUtil.GetDebugSwitch();
 
         Debug.unityLogger.logEnabled = GlobalRunningData.isDebug;

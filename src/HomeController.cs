@@ -73,7 +73,7 @@ public class HomeController : SingletonController<HomeController>
         // A finished rewarded video sets the shield charges to three, not adding to what is left.
         SingletonManager<MyAdManager>.Instance.ShowRewardVideo(() =>
         {
-            GameData.GetInstance().SetInt("aw_video_defend", 3);
+            GameData.GetInstance().SetInt("aw_video_defend", GameConstants.REWARD_DEFEND);
             view.SetDefence();
         });
     }

@@ -14,7 +14,7 @@ public class ObstacleBase:MonoBehaviour
         EventSingleton<EventManager>.Instance.removeEventListener(EventName.TransSuperBall, OnTransSuperBall);
         EventSingleton<EventManager>.Instance.addEventListener(EventName.TransSuperBall, OnTransSuperBall);
         rotateDir = dirArr[Random.Range(0, 2)];
-        rotateSpeed = 1.6f;
+        rotateSpeed = GameConstants.DEFAULT_OBSTACLE_ROTATE_SPEED;
         needRotate = true;
     }
 
@@ -43,7 +43,7 @@ public class ObstacleBase:MonoBehaviour
 
     private void OnTransSuperBall()
     {
-        rotateSpeed = 0.5f;
+        rotateSpeed = GameConstants.DEFAULT_SLOW_ROTATE_SPEED;
     }
 
     private void OnDestroy()

@@ -55,11 +55,11 @@ public class ObstacleManager : SingletonManager<ObstacleManager>
     public override void Initialize()
     {
         Singleton<SectorCreater>.Instance.Initialize();
-        width = 2.5f;
+        width = GameConstants.DEFAULT_OBSTACLE_WIDTH;
         crushMat = ResourceManager.LoadResource<Material>("Materials/crush");
         // Negated so the fall moves downward. DestroyByCollider overwrites this on every hit, so
         // the configured value only lasts until the first hit.
-        leaveGravity = -GameData.GetInstance().GetFloat("config_vertical_gravity", GameConstants.DEFAULT_VERTICAL_GRAVITY);
+        leaveGravity = -GameData.GetInstance().GetFloat(GameConstants.CONFIG_VERTICAL_GRAVITY, GameConstants.DEFAULT_VERTICAL_GRAVITY);
         leaveSpeed = GameConstants.DEFAULT_HORIZONTAL_SPEED;
 
         //模型数组
