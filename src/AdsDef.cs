@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Keys of the ads config JSON. MyAdManager.Init reads the same keys as literal strings.
+/// Keys of the ads config JSON, read by MyAdManager.Init.
 /// </summary>
 public class AdsDef   {
     public const string ADS_APPID = "AppId";

@@ -28,20 +28,20 @@ public class MyAdManager : SingletonManager<MyAdManager>
         string file_name = string.Empty;
         if (isRelease)
         {
-            file_name = "ads_config_android_release";
+            file_name = ResourceDef.ADS_CONFIG_ANDROID_RELEASE;
         }
         else
         {
-            file_name = "ads_config_android_debug";
+            file_name = ResourceDef.ADS_CONFIG_ANDROID_DEBUG;
         }
 
-        TextAsset text = ResourceManager.LoadResource<TextAsset>("AdsConfig/" + file_name);
+        TextAsset text = ResourceManager.LoadResource<TextAsset>(ResourceDef.ADS_CONFIG_PATH + file_name);
         JSONNode json = JSON.Parse(text.text);
-        GameConstants.ADS_APPID = json["AppId"];
-        GameConstants.ADS_BANNER = json["Banner"];
-        GameConstants.ADS_INTERSTITIAL = json["Interstitial"];
-        GameConstants.ADS_REWARDED_VIDEO = json["RewardedVideo"];
-        GameConstants.ADS_NATIVE_ADVANCED = json["NativeAdvanced"];
+        GameConstants.ADS_APPID = json[AdsDef.ADS_APPID];
+        GameConstants.ADS_BANNER = json[AdsDef.ADS_BANNER];
+        GameConstants.ADS_INTERSTITIAL = json[AdsDef.ADS_INTERSTITIAL];
+        GameConstants.ADS_REWARDED_VIDEO = json[AdsDef.ADS_REWARDED_VIDEO];
+        GameConstants.ADS_NATIVE_ADVANCED = json[AdsDef.ADS_NATIVE_ADVANCED];
 
         AdsManager.instance.init(GameConstants.ADS_APPID);
         AdsManager.instance.initBanner(GameConstants.ADS_BANNER);

@@ -100,10 +100,10 @@ public class ResourceManager
     // 加载Excel2Json工具导出表
     public static JSONArray LoadSheet(string name)
     {
-        name = "Excel2Json/" + name;
+        name = ResourceDef.SHEET_DIR + name;
         TextAsset text = LoadResource(name, false, 0) as TextAsset;
-        // The exported text must be a JSON object whose "array" key holds the rows.
-        return SimpleJSON.JSON.Parse(text.text)["array"].AsArray;
+        // The exported text must be a JSON object whose EXCEL_KEY ("array") key holds the rows.
+        return SimpleJSON.JSON.Parse(text.text)[ResourceDef.EXCEL_KEY].AsArray;
     }
     
     public static AudioClip LoadAudioClip(string name, bool caching = false)
