@@ -219,13 +219,12 @@ public BallCrushUpState CrushUpState { get { return _crushUpState; } }
             
             // The obstacle script may sit on the parent of the object that was hit, and neither
             // case is allowed to be missing.
-            tempObs = other.gameObject.GetComponent<ObstacleBase>();
-            if (tempObs == null)
+            ObstacleBase obstacle = other.gameObject.GetComponent<ObstacleBase>();
+            if (obstacle == null)
             {
-                tempObs = other.transform.parent.gameObject.GetComponent<ObstacleBase>();
+                obstacle = other.transform.parent.gameObject.GetComponent<ObstacleBase>();
             }
-            int index = tempObs.index;
-            EventSingleton<EventManager>.Instance.dispatchEvent<int>(EventName.BallCollider, index);
+            EventSingleton<EventManager>.Instance.dispatchEvent<int>(EventName.BallCollider, obstacle.index);
         }
     }
 
@@ -391,6 +390,4 @@ public BallCrushUpState CrushUpState { get { return _crushUpState; } }
         main = eleParticle.main;
         main.simulationSpeed = sp;
     }
-
-    private ObstacleBase tempObs;
 }

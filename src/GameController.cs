@@ -201,10 +201,10 @@ public class GameController : SingletonController<GameController>
     private void OnNewGame()
     {
         Debug.Log(">>>上局通过障碍数：" + (Singleton<GameModel>.Instance.totalPass));
-        int temp = gameData.GetInt("ac_cross_obs_count");
-        temp += Singleton<GameModel>.Instance.totalPass;
-        gameData.SetInt("ac_cross_obs_count", temp);
-        SingletonManager<AchievementManager>.Instance.AchieveSomeThing(AchieveType.CrossObstacle, temp);
+        int crossCount = gameData.GetInt("ac_cross_obs_count");
+        crossCount += Singleton<GameModel>.Instance.totalPass;
+        gameData.SetInt("ac_cross_obs_count", crossCount);
+        SingletonManager<AchievementManager>.Instance.AchieveSomeThing(AchieveType.CrossObstacle, crossCount);
 
         Init();
         // Requires modelList to hold more than seriesNum items: Random.Range with an int upper
@@ -361,11 +361,9 @@ public class GameController : SingletonController<GameController>
 
         // Clamped so a continue after the last layer still reads a valid entry.
         if (index >= modelList.Count) index = modelList.Count - 1;
-        float posY = 0;
         Debug.LogFormat("absPosYArr:{0},modelList:{1},index:{2}", absPosYArr.Length, modelList.Count, index);
         // A point 1.75 above the top face of the layer.
-        posY = absPosYArr[index] + modelList[index].thick / 2.0f + 1.75f;
-        return (posY);
+        return absPosYArr[index] + modelList[index].thick / 2.0f + 1.75f;
     }
 
     private void Update(float deltaTime)
@@ -565,19 +563,19 @@ public class GameController : SingletonController<GameController>
     void OnFinishGame()
     {
         //成就任务
-        int temp = gameData.GetInt("gd_current_level");
-        SingletonManager<AchievementManager>.Instance.AchieveSomeThing(AchieveType.ReachLv, temp + 1);
+        int level = gameData.GetInt("gd_current_level");
+        SingletonManager<AchievementManager>.Instance.AchieveSomeThing(AchieveType.ReachLv, level + 1);
         
         //关卡进度
-        gameData.SetInt("gd_current_level", temp + 1);
+        gameData.SetInt("gd_current_level", level + 1);
         Debug.Log(">>>通关");
 
         //统计关卡分数
-        int temp2 = gameData.GetInt("gd_total_score");
-        temp2 += GlobalRunningData.curScore;
+        int totalScore = gameData.GetInt("gd_total_score");
+        totalScore += GlobalRunningData.curScore;
         SingletonManager<AchievementManager>.Instance.AchieveSomeThing(AchieveType.GetScorePerLv, GlobalRunningData.curScore);
-        SingletonManager<AchievementManager>.Instance.AchieveSomeThing(AchieveType.GetScoreWhole, temp2);
-        gameData.SetInt("gd_total_score", temp2);
+        SingletonManager<AchievementManager>.Instance.AchieveSomeThing(AchieveType.GetScoreWhole, totalScore);
+        gameData.SetInt("gd_total_score", totalScore);
 
         deadCount = 0;
 

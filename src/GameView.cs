@@ -77,9 +77,9 @@ public class GameView : UIBase
         txtCurScore.text = "0";
         txtBestScore.text = string.Format("BEST:{0}", GameData.GetInstance().GetInt("gd_best_score"));
         imgBar.fillAmount = 0;
-        int temp = GameData.GetInstance().GetInt("gd_current_level") + 1;
-        txtLvLeft.text = temp.ToString();
-        txtLvRight.text = (temp + 1).ToString();
+        int level = GameData.GetInstance().GetInt("gd_current_level") + 1;
+        txtLvLeft.text = level.ToString();
+        txtLvRight.text = (level + 1).ToString();
     }
 
     //更新进度条
@@ -89,33 +89,33 @@ public class GameView : UIBase
     }
 
     //显示bonus动画
-    public void ShowBonus(int score)
+    public void ShowBonus(int level)
     {
         EventSingleton<EventManager>.Instance.dispatchEvent <string>(EventName.PlaySound, "fireworks");
         // Bonus is ten times the level, e.g. level 3 gives +30; it is added to the score here, not
         // by the caller.
-        txtBonus.text = string.Format("+{0}", score * 10);
+        txtBonus.text = string.Format("+{0}", level * 10);
         objBonus.SetActive(true);
 
         Singleton<TimeManager>.Instance.AddOnceTimer(1f, false, (arg) => { objBonus.SetActive(false); });
-        GlobalRunningData.curScore += score * 10;
-        AddScore(score, 10);
+        GlobalRunningData.curScore += level * 10;
+        AddScore(level, 10);
     }
 
-    public void AddScore(int score, int muti)
+    public void AddScore(int level, int multiple)
     {
-        if (muti > 1)
+        if (multiple > 1)
         {
-            txtGetScore.text = string.Format("+{0}X{1}", score, muti);
+            txtGetScore.text = string.Format("+{0}X{1}", level, multiple);
         }
         else
         {
-            txtGetScore.text = string.Format("+{0}", score);
+            txtGetScore.text = string.Format("+{0}", level);
         }
 
         // The large effect shows only for multipliers above two, so the bonus path with 10 always
         // shows it.
-        if (muti > 2)
+        if (multiple > 2)
         {
             GameObject wonder = Object.Instantiate(effectWonderful);
             wonder.transform.SetParent(scoreGroup.transform);

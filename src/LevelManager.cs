@@ -71,7 +71,7 @@ public class LevelManager : Singleton<LevelManager>
         for (int i = 0; i < json.Count; i++)
         {
             int maxL = (int)json[i]["level"];
-            int obsN = (int)json[i]["obstacle_num"]; ;
+            int obsN = (int)json[i]["obstacle_num"];
             // Index 0 is not in the sheet. It only receives counts moved out of index 2 by
             // GetCurLevelData.
             int[] obsArr = new int[] { 0, (int)json[i]["obstacle_first"], (int)json[i]["obstacle_second"], (int)json[i]["obstacle_third"], (int)json[i]["obstacle_fourth"] };
@@ -122,7 +122,7 @@ public class LevelManager : Singleton<LevelManager>
         // Every two deaths move one obstacle, first from index 3 to 1 and, once index 3 is used
         // up, from index 2 to 0, capped by index 2. Example: deadCount 9 gives 4 moves, so
         // {0,5,3,2} becomes {2,7,1,0}. Index 4 is never changed.
-        int deadCount2 = (int)(deadCount / 2);
+        int deadCount2 = deadCount / 2;
         if (deadCount2 != 0)
         {
             int third = levelList[listIndex].obsArr[3];

@@ -25,10 +25,10 @@ public class MarkView :UIBase
         starImgList = new List<Image>();
         for (int i = 0; i < objStarGroup.transform.childCount;i++ )
         {
-            int temp = i;
-            var obj = objStarGroup.transform.GetChild(temp).gameObject;
+            int starIndex = i;
+            var obj = objStarGroup.transform.GetChild(starIndex).gameObject;
             starImgList.Add(obj.GetComponent<Image>());
-            UITrigger.Get(obj).onClick = (GameObject arg) => { OnClickStar(temp); };
+            UITrigger.Get(obj).onClick = (GameObject arg) => { OnClickStar(starIndex); };
         }
 
         darkStar = ResourceManager.LoadSprite("Sprites/" + DARK_SPRITE_PATH, true);

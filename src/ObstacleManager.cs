@@ -80,16 +80,13 @@ public class ObstacleManager : SingletonManager<ObstacleManager>
         {
             difficultDic.Add(i, new List<int>());
         }
+        for (int i = 0; i < difficultySheet.Count; i++)
         {
-            int diff = 0;
-            for (int i = 0; i < difficultySheet.Count; i++)
-            {
-                diff = (int)difficultySheet[i]["difficulty"];
-                // Row i of the difficulty sheet is used as an index into modelArray. Both sheets
-                // must list models in the same order, and the difficulty sheet must not have more
-                // rows than the model sheet.
-                difficultDic[diff].Add(i);
-            }
+            int diff = (int)difficultySheet[i]["difficulty"];
+            // Row i of the difficulty sheet is used as an index into modelArray. Both sheets
+            // must list models in the same order, and the difficulty sheet must not have more
+            // rows than the model sheet.
+            difficultDic[diff].Add(i);
         }
     }
 
@@ -199,12 +196,12 @@ public class ObstacleManager : SingletonManager<ObstacleManager>
         int[] pieceArr = { 0, 1, 2, 3, 5 };
         int num = pieceArr[(int)part];
 
-        var ss = ResourceManager.LoadPrefab("Prefab/Obstacle/Empty");
+        var emptyPrefab = ResourceManager.LoadPrefab("Prefab/Obstacle/Empty");
 
         for (int i = 0; i < num; i++)
         {
             var obs = GameObject.Instantiate(objParent);
-            var empty = GameObject.Instantiate(ss);
+            var empty = GameObject.Instantiate(emptyPrefab);
             empty.transform.SetParent(ParentTrans);
             // Each copy sits inside its own wrapper so that DoCrush can find it at
             // obj.GetChild(i).GetChild(0).
@@ -289,11 +286,10 @@ public class ObstacleManager : SingletonManager<ObstacleManager>
         float spendTime = 0;
         float curHeight = 0;
         float curSpeed = 0;//height初速度为0
-        float rotAngle = 0;
 
         // This sets z to a fixed tilt on every step rather than adding to it, so the piece holds
         // the tilt instead of spinning.
-        rotAngle = data.modelType == ModelType.Cube ? SEPARATE_ANGLE : -60;////由于分离处理，所以这里的角度设置得小
+        float rotAngle = data.modelType == ModelType.Cube ? SEPARATE_ANGLE : -60;////由于分离处理，所以这里的角度设置得小
         bool needRot = data.parts == PARTS.ONE;//不分体时，摔下去有旋转
         // childCount counts the wrappers added by SetParts, and each wrapper's first child is the
         // copy.
@@ -419,8 +415,8 @@ public class ObstacleManager : SingletonManager<ObstacleManager>
         //隐藏原结构
         obj.SetActive(false);
 
-        var ss = ResourceManager.LoadPrefab("Prefab/Obstacle/Empty");
-        var empty = GameObject.Instantiate(ss);
+        var emptyPrefab = ResourceManager.LoadPrefab("Prefab/Obstacle/Empty");
+        var empty = GameObject.Instantiate(emptyPrefab);
         empty.transform.SetParent(ParentTrans);
         empty.transform.localPosition = obj.transform.localPosition;
         float objAngle = obj.transform.localEulerAngles.y;
@@ -521,15 +517,13 @@ public class ObstacleManager : SingletonManager<ObstacleManager>
         //隐藏原结构
         obj.SetActive(false);
 
-        var ss = ResourceManager.LoadPrefab("Prefab/Obstacle/Empty");
-        var empty = GameObject.Instantiate(ss);
+        var emptyPrefab = ResourceManager.LoadPrefab("Prefab/Obstacle/Empty");
+        var empty = GameObject.Instantiate(emptyPrefab);
         empty.transform.SetParent(ParentTrans);
         empty.transform.localPosition = obj.transform.localPosition;
-        float objAngle = obj.transform.localEulerAngles.y;
-        float curAngle = objAngle;
+        float curAngle = obj.transform.localEulerAngles.y;
 
         //生成子对象
-        Vector3[] dirArr = null;
         int partNum = partsArr[(int)data.parts];
         int childLayerNum = 2;
         // For example, thick 3 gives 3 layers of 1, and with 4 parts that makes 12 pieces.
@@ -537,7 +531,7 @@ public class ObstacleManager : SingletonManager<ObstacleManager>
         {
             childLayerNum = 3;
         }
-        dirArr = new Vector3[partNum * childLayerNum];
+        Vector3[] dirArr = new Vector3[partNum * childLayerNum];
         float rotAngle = 360 / partNum;
 
         var childModel = new ModelData(ModelType.Cube, PARTS.ONE, data.thick / childLayerNum, data.angle, data.width);
@@ -565,17 +559,15 @@ public class ObstacleManager : SingletonManager<ObstacleManager>
         //隐藏原结构
         obj.SetActive(false);
 
-        var ss = ResourceManager.LoadPrefab("Prefab/Obstacle/Empty");
-        var empty = GameObject.Instantiate(ss);
+        var emptyPrefab = ResourceManager.LoadPrefab("Prefab/Obstacle/Empty");
+        var empty = GameObject.Instantiate(emptyPrefab);
         empty.transform.SetParent(ParentTrans);
         empty.transform.localPosition = obj.transform.localPosition;
-        float objAngle = obj.transform.localEulerAngles.y;
-        float curAngle = objAngle;
+        float curAngle = obj.transform.localEulerAngles.y;
 
         //生成子对象
-        Vector3[] dirArr = null;
         int childLayerNum = 2;
-        dirArr = new Vector3[childLayerNum];
+        Vector3[] dirArr = new Vector3[childLayerNum];
 
         var childModel = new ModelData(ModelType.Cube, PARTS.ONE, data.thick, data.angle, data.width / 2);
         for (int i = 0; i < childLayerNum; i++)
@@ -596,17 +588,15 @@ public class ObstacleManager : SingletonManager<ObstacleManager>
         //隐藏原结构
         obj.SetActive(false);
 
-        var ss = ResourceManager.LoadPrefab("Prefab/Obstacle/Empty");
-        var empty = GameObject.Instantiate(ss);
+        var emptyPrefab = ResourceManager.LoadPrefab("Prefab/Obstacle/Empty");
+        var empty = GameObject.Instantiate(emptyPrefab);
         empty.transform.SetParent(ParentTrans);
         empty.transform.localPosition = obj.transform.localPosition;
-        float objAngle = obj.transform.localEulerAngles.y;
-        float curAngle = objAngle;
+        float curAngle = obj.transform.localEulerAngles.y;
 
         //生成子对象
-        Vector3[] dirArr = null;
         int partNum = partsArr[(int)data.parts];
-        dirArr = new Vector3[partNum];
+        Vector3[] dirArr = new Vector3[partNum];
         float rotAngle = 360 / partNum;
 
         var childModel = new ModelData(ModelType.Cylinder, PARTS.ONE, data.thick, data.angle, data.width);
